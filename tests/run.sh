@@ -9,5 +9,14 @@ check() { if eval "$2"; then pass=$((pass + 1)); else fail=$((fail + 1)); echo "
 out=$("$app"); rc=$?
 check "no arguments: usage line, exit 1" '[ $rc = 1 ] && grep -q "^Usage: wc24encrypt " <<<"$out"'
 
+tmp=$(mktemp -d); trap 'rm -rf "$tmp"' EXIT
+cp wc24header.bin "$tmp" && cd "$tmp" || exit 1
+head -c 1000 /dev/urandom > in.bin; head -c 16 /dev/urandom > key.bin
+"$app" in.bin out.bin key.bin >/dev/null
+hex() { od -An -tx1 -v "$@" | tr -d ' \n'; }
+check "encrypts: the header, then ciphertext that decrypts to the input; no .tmp left" \
+    'cmp -s -n 320 out.bin wc24header.bin && [ ! -e out.bin.tmp ] && tail -c +321 out.bin |
+    openssl enc -d -aes-128-ofb -K "$(hex key.bin)" -iv "$(hex -j 48 -N 16 out.bin)" | cmp -s - in.bin'
+
 echo "$pass passed, $fail failed"
 [ "$fail" = 0 ]
